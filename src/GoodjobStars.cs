@@ -1,0 +1,35 @@
+using UnityEngine;
+
+public class GoodjobStars : MonoBehaviour {
+	
+	public LevelStar[] stars;
+	
+	private int _value;
+	private TransitionWidget _transition;
+	
+	void Awake(){
+		_transition = GetComponent<TransitionWidget>();
+		// Starts at the transition's beginning so the first show animates in from scratch.
+		_transition.ResetToBeginning();
+	}
+	
+	public int value{
+		get { return _value; }
+		set {
+			_value = value;
+			for(int i = 0; i < stars.Length; i++){
+				// Reads collectedStars rather than the assigned value, so stars always mirror
+				// GameManager regardless of what is set.
+				stars[i].setActive( i < GameManager.Instance.collectedStars);
+			}
+		}
+	}
+	
+	
+	public void show(){
+		_transition.ComeIn();
+	}
+	public void hide(){
+		_transition.Leave();
+	}
+}
