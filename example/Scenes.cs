@@ -1,0 +1,280 @@
+// The scenes "Home" and "Game" as their scene files would hold them: objects, components, field
+// values and references, the pool's prefabs, and the onClick and onFinished lists.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Type = MenuButton.ButtonType;
+
+public static class Scenes
+{
+	public static float TimeSkip;		// The editor's time skip, in beats: 0 in play.
+
+	public static void Build(string scene)
+	{
+		GameObject managers = Make("Managers");
+		managers.AddComponent<TimeHelper>();
+		managers.AddComponent<SoundManager>();
+		managers.AddComponent<GameManager>();
+		Transform ui = Make("UI Root").transform;
+		Stage<LoadingMenuUI>("Loading", ui, "Loading...");
+		Stage<Ask4RatePopup>("Ask4Rate", ui, "Do you like the game? Rate it!");
+		if (scene == "Home") Home(ui);
+		else Game(managers, ui);
+	}
+
+	private static void Home(Transform ui)
+	{
+		HomeUI home = Stage<HomeUI>("Home", ui, null);
+		home.GetComponent<TweenPosition>().tweenFactor = 1;
+		Transform h = home.transform;
+		home.title = Make("Title", h, new Vector3(0, 300));
+		home.title.AddComponent<UISprite>().spriteName = "Title";
+		Transition(home.title, new Vector3(0, 100), 1, true, home.onMenuFinish);
+		Action<MenuButton> click = home.clickHandler;
+		home.buttonStart = Button("Button_Start", h, 150, Type.HOME_START, "Play", click);
+		home.buttonMoreGames = Button("Button_MoreGames", h, 90, Type.HOME_MOREGAMES, "More games", click);
+		home.buttonSettings = Button("Button_Settings", h, 30, Type.HOME_SETTINGS, "Settings", click);
+		home.buttonAOTD = Button("Button_AOTD", h, -30, default, "App of the day", null);
+		home.buttonSocial = Button("Button_Social", h, -90, Type.HOME_SOCIAL, "Game center", click);
+		home.socialIcon = Make("Icon", home.buttonSocial.transform);
+		home.buttonSocial.icon = home.socialIcon.AddComponent<UISprite>();
+		home.buttonFB = Button("Button_Facebook", h, -150, Type.HOME_FACEBOOK, "Facebook", click);
+		home.buttonShare = Button("Button_Share", h, -210, Type.HOME_SHARE, "Share", click);
+		home.buttonNewsLetter = Button("Button_Newsletter", h, -270, Type.HOME_NEWSLETTER, "Newsletter", click);
+		home.aotd = Make("AppOfTheDay", h, new Vector3(0, -330)).AddComponent<AppOfTheDay>();
+		home.aotd.gameObject.AddComponent<BoxCollider2D>();
+
+		GameObject p = Make("SocialPopup", ui);
+		SocialPopup popup = home.popup = p.AddComponent<SocialPopup>();
+		Transition(p, new Vector3(0, -800), 0.4f, false, tw => popup.onFinish());
+		GameObject fader = Make("Fader", p.transform);
+		fader.AddComponent<UISprite>().spriteName = "Fader";
+		popup.fader = Transition(fader, Vector3.zero, 0.4f, true, null);
+		popup.buttonConnect = Button("Button_Connect", p.transform, 60, Type.SOCIAL_CONNECT, "", popup.clickHandler);
+		popup.buttonLeaderboard = Button("Button_Leaderboard", p.transform, 0, Type.SOCIAL_LEADERBOARD, "Leaderboards", popup.clickHandler);
+		popup.buttonAchievement = Button("Button_Achievements", p.transform, -60, Type.SOCIAL_ACHIEVEMENTS, "Achievements", popup.clickHandler);
+		popup.buttonClose = Button("Button_Close", p.transform, -120, Type.SOCIAL_CLOSE, "Close", popup.clickHandler);
+
+		Stage<WorldSelectUI>("WorldSelect", ui, "Choose a planet");
+		Stage<LevelSelectUI>("LevelSelect", ui, "Choose a zone");
+		SettingsUI settings = Stage<SettingsUI>("Settings", ui, "Settings");
+		DotLabel music = Make("Music", settings.transform, new Vector3(0, 100)).AddComponent<DotLabel>();
+		music.labelRes = "res_music";
+		music.label = Label("Label", music.transform, "");
+		music.dot = Make("Dot", music.transform).AddComponent<UISprite>();
+		music.dot.spriteName = "Dot";
+		Stage<QuitUI>("Quit", ui, "Quit the game?");
+	}
+
+	private static void Game(GameObject managers, Transform ui)
+	{
+		Transform prefabs = Make("Prefabs").transform;
+		prefabs.gameObject.SetActive(false);
+		AudioSource levelMusic = managers.AddComponent<AudioSource>();
+		levelMusic.clip = new AudioClip { name = "music_level" };
+		managers.AddComponent<MusicSource>().DefaultMusic = levelMusic;
+		managers.AddComponent<SoundMaestro>();
+		managers.AddComponent<EditorTimeSkip>().TimeSkip = TimeSkip;
+		managers.AddComponent<DebugMode>();
+		managers.AddComponent<ShipSelector>();
+		managers.AddComponent<PlayerInputs>();
+		GameObject plane = Make("PlaneModel", prefabs);
+		plane.AddComponent<Renderer>();
+		plane.AddComponent<Lean>();
+		managers.AddComponent<LevelPrefabs>().PrefabPlaneModel = plane;
+
+		GameObject camera = Make("Main Camera");
+		camera.tag = "MainCamera";
+		camera.AddComponent<Camera>().orthographicSize = 8;
+		camera.AddComponent<Game>();
+		GameBounds bounds = Make("GameBounds", camera.transform).AddComponent<GameBounds>();
+		bounds.BoundsThickness = 1;
+		bounds.BoundsMargin = 0.5f;
+		bounds.OffsetY = 0.1f;
+		bounds.OffsetYCollider = 0.1f;
+		for (int i = 0; i < 4; i++) bounds.gameObject.AddComponent<BoxCollider2D>();
+
+		Pool pool = Make("Pool").AddComponent<Pool>();
+		pool.IncrementStep = 1;
+		pool.AutomaticSortingLayers = new List<string> { "Effects" };
+		pool._base_gameobjects = new List<PooledGameobject> {
+			EnemyPrefab("Enemy", prefabs, false), EnemyPrefab("Enemy_Plane", prefabs, true),
+			Effect("Explosion_1", prefabs, 2), Effect("Explosion_2", prefabs, 2), Effect("Explosion_3", prefabs, 2),
+			Effect("PowerUp_Generic", prefabs, 16), Bullet("Bullet", prefabs, false), Bullet("Blade", prefabs, true) };
+
+		Score score = Make("Score").AddComponent<Score>();
+		score.ScoreChainPointsMultiplier = 0.5f;
+		score.GrazePoints = 10;
+		score.ChainDuration = 4;
+		Make("Scrolling").AddComponent<Scrolling>().Speed = 0.25f;
+		Squadron squadron = Make("Squadron", null, new Vector3(0, -5)).AddComponent<Squadron>();
+		squadron.Ships = new List<Ship>();
+		for (int i = 1; i <= 3; i++)
+		{
+			GameObject ship = Make("Ship_" + i, squadron.transform);
+			squadron.Ships.Add(ship.AddComponent<Ship>());
+			ship.AddComponent<ShipController>().Shield = Make("Shield", ship.transform).AddComponent<Shield>();
+		}
+
+		InGameUIEventHandler inGame = Make("InGameUI", ui).AddComponent<InGameUIEventHandler>();
+		Transform g = inGame.transform;
+		inGame.pause = Button("Button_Pause", g, 400, default, "Pause", null);
+		inGame.ScoreLabel = Label("Score", g, "");
+		inGame.MultiplyLabel = Label("Multiplier", g, "");
+		inGame.shipSelectionPanel = Make("ShipSelection", g);
+		GameObject b = Make("BombButton", g, new Vector3(200, -400));
+		b.AddComponent<UISprite>();
+		b.AddComponent<UIButton>();
+		b.AddComponent<BoxCollider>();
+		Transition(b, new Vector3(200, 0), 0.3f, false, null);
+		BombButton bomb = inGame.bomb = b.AddComponent<BombButton>();
+		bomb.rotationSpeed = 2;
+		UISprite rotation = Make("BombRotation", b.transform).AddComponent<UISprite>();
+		rotation.spriteName = "Bomb_Rotation";
+		bomb.rotationWidget = rotation;
+		GameObject glow = Make("BombGlow", b.transform);
+		glow.AddComponent<UISprite>().spriteName = "Bomb_Glow";
+		bomb.fader = Transition(glow, Vector3.zero, 0.3f, true, null);
+		Stage<PauseUI>("Pause", ui, "Paused");
+		Stage<TutoUI>("Tutorial", ui, "Hold to fire, release to change ship");
+
+		GameOverUI gameOver = Make("GameOver", ui).AddComponent<GameOverUI>();
+		Action<TransitionWidget> overFinished = tw => gameOver.onFinish(tw.gameObject);
+		Transform o = gameOver.transform;
+		gameOver.title = Label("Title", o, "Game over").gameObject;
+		Transition(gameOver.title, new Vector3(0, 300), 0.5f, true, overFinished);
+		gameOver.background = Make("GameOverBG", o);
+		gameOver.background.AddComponent<UISprite>().spriteName = "GameOver_BG";
+		Transition(gameOver.background, Vector3.zero, 0.5f, true, overFinished);
+		gameOver.particles = Make("Particles", o);
+		gameOver.particles.SetActive(false);
+		gameOver.particlesMat = new Material[] { new Material() };
+		gameOver.buttonRetry = Button("Button_Retry", o, 0, Type.GAMEOVER_RETRY, "Retry", gameOver.clickHandler, overFinished);
+		gameOver.buttonHome = Button("Button_Home", o, -60, Type.GAMEOVER_HOME, "Home", gameOver.clickHandler);
+
+		GoodJobUI goodJob = Make("GoodJob", ui).AddComponent<GoodJobUI>();
+		Action<TransitionWidget> goodFinished = tw => goodJob.onFinish(tw.gameObject);
+		Transform j = goodJob.transform;
+		goodJob.title = Label("Title", j, "Good job!").gameObject;
+		Transition(goodJob.title, new Vector3(0, 300), 0.5f, true, goodFinished);
+		goodJob.background = Make("Background", j);
+		goodJob.background.AddComponent<UISprite>().spriteName = "GoodJob_BG";
+		Transition(goodJob.background, Vector3.zero, 0.5f, true, goodFinished);
+		goodJob.level = Label("Zone", j, "");
+		goodJob.hardness = Label("Hardness", j, "");
+		GoodjobStars stars = goodJob.stars = Make("Stars", j).AddComponent<GoodjobStars>();
+		Transition(stars.gameObject, new Vector3(0, -50), 0.3f, false, tw => goodJob.testAsk4Rate());
+		stars.stars = new LevelStar[3];
+		for (int i = 0; i < 3; i++)
+		{
+			GameObject star = Make("Star_" + (i + 1), stars.transform);
+			star.AddComponent<UISprite>().spriteName = "Star_Off";
+			stars.stars[i] = star.AddComponent<LevelStar>();
+		}
+		goodJob.score = Label("ScoreValue", j, "");
+		goodJob.best = Label("Best", j, "New best!");
+		goodJob.buttonContinue = Button("Button_Continue", j, -150, Type.GOODJOB_CONTINUE, "Continue", goodJob.clickHandler);
+		goodJob.buttonHome = Button("Button_Home", j, -210, Type.GOODJOB_HOME, "Home", goodJob.clickHandler, goodFinished);
+
+		Make("Director").AddComponent<Director>();
+	}
+
+	private static GameObject Make(string name, Transform parent = null, Vector3 position = default)
+	{
+		var go = new GameObject(name);
+		if (parent != null) go.transform.parent = parent;
+		go.transform.localPosition = position;
+		return go;
+	}
+
+	private static TranslatedLabel Label(string name, Transform parent, string text)
+	{
+		TranslatedLabel label = Make(name, parent).AddComponent<TranslatedLabel>();
+		label.text = text;
+		return label;
+	}
+
+	// A move from the offset to where the object stands, with a fade in if asked, played by a TransitionWidget.
+	private static TransitionWidget Transition(GameObject go, Vector3 offset, float duration, bool fade, Action<TransitionWidget> finished)
+	{
+		TweenPosition move = go.AddComponent<TweenPosition>();
+		move.to = go.transform.localPosition;
+		move.from = move.to + offset;
+		move.duration = duration;
+		if (fade) go.AddComponent<TweenAlpha>().duration = duration;
+		TransitionWidget transition = go.AddComponent<TransitionWidget>();
+		if (finished != null) transition.onFinished.Add(new EventDelegate(() => finished(transition)));
+		return transition;
+	}
+
+	private static MenuButton Button(string name, Transform parent, float y, Type type, string text, Action<MenuButton> click, Action<TransitionWidget> finished = null)
+	{
+		GameObject go = Make(name, parent, new Vector3(0, y));
+		go.AddComponent<UISprite>().spriteName = "Button";
+		go.AddComponent<BoxCollider>();
+		Transition(go, new Vector3(-600, 0), 0.3f, false, finished);
+		MenuButton button = go.AddComponent<MenuButton>();
+		button.type = type;
+		button.label = Label("Label", go.transform, text);
+		if (click != null) go.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => click(button)));
+		return button;
+	}
+
+	private static T Stage<T>(string name, Transform parent, string text) where T : MenuStage, new()
+	{
+		GameObject go = Make(name, parent);
+		T stage = go.AddComponent<T>();
+		Transition(go, new Vector3(800, 0), 0.4f, false, tw => stage.onFinish());
+		if (text != null) Label("Text", go.transform, text);
+		return stage;
+	}
+
+	private static PooledGameobject Pooled(GameObject go, float timeToLive)
+	{
+		PooledGameobject pooled = go.AddComponent<PooledGameobject>();
+		pooled.TimeToLive = timeToLive;
+		return pooled;
+	}
+
+	private static PooledGameobject EnemyPrefab(string name, Transform prefabs, bool model)
+	{
+		GameObject go = Make(name, prefabs);
+		go.tag = "Enemy";
+		go.AddComponent<Rigidbody2D>();
+		go.AddComponent<BoxCollider2D>();
+		SpriteRenderer sprite = go.AddComponent<SpriteRenderer>();
+		sprite.sprite = new Sprite { texture = new Texture2D(64, 64) };
+		sprite.sortingLayerName = "Ships";
+		go.AddComponent<Drifter>().Speed = 0.5f;
+		Enemy enemy = go.AddComponent<Enemy>();
+		enemy.MaxHealth = 2;
+		enemy.Use3dModel = model;
+		enemy.SpawnPowerUp = !model;
+		enemy.explosionSound = model ? Enemy.ExplosionSound.MEDIUM_EXPLOSION : Enemy.ExplosionSound.SMALL_EXPLOSION;
+		if (model)
+		{
+			TimeChildSpawn spawn = go.AddComponent<TimeChildSpawn>();
+			spawn.BaseCooldown = 4;
+			spawn.CooldownCurveDuration = 16;
+			spawn.CooldownCurveMultiplier = 0.5f;
+		}
+		return Pooled(go, 32);
+	}
+
+	private static PooledGameobject Effect(string name, Transform prefabs, float timeToLive)
+	{
+		GameObject go = Make(name, prefabs);
+		go.AddComponent<SpriteRenderer>().sortingLayerName = "Effects";
+		return Pooled(go, timeToLive);
+	}
+
+	private static PooledGameobject Bullet(string name, Transform prefabs, bool blade)
+	{
+		GameObject go = Make(name, prefabs);
+		go.tag = "FriendlyBullet";
+		go.AddComponent<BoxCollider2D>();
+		go.AddComponent<PlayerBullet>().DestroyUponImpact = !blade;
+		if (blade) go.AddComponent<Blade>();
+		return Pooled(go, 8);
+	}
+}

@@ -1,0 +1,4 @@
+// The type of Director's unused _timer field.
+public class EventTimer
+{
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface IColoredElement
+{
+	void SetColor(Color p_color);
+	Color GetColor();
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class PlayerBullet : MonoBehaviour
+{
+	public float Damage = 1;
+	public bool DestroyUponImpact = true;
+}

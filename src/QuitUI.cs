@@ -1,0 +1,12 @@
+public class QuitUI : MenuStage
+{
+	private static QuitUI _instance = null;
+	public static QuitUI Instance { get { return _instance; } }
+
+	public override void Awake()
+	{
+		_instance = this;
+		base.Awake();
+		hideAtStart();
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Shield : MonoBehaviour
+{
+	public void deactivate() { gameObject.SetActive(false); }
+}
