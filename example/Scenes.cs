@@ -119,8 +119,8 @@ public static class Scenes
 		InGameUIEventHandler inGame = Make("InGameUI", ui).AddComponent<InGameUIEventHandler>();
 		Transform g = inGame.transform;
 		inGame.pause = Button("Button_Pause", g, 400, default, "Pause", null);
-		inGame.ScoreLabel = Label("Score", g, "");
-		inGame.MultiplyLabel = Label("Multiplier", g, "");
+		inGame.ScoreLabel = Label("ScoreLabel", g, "");
+		inGame.MultiplyLabel = Label("MultiplyLabel", g, "");
 		inGame.shipSelectionPanel = Make("ShipSelection", g);
 		GameObject b = Make("BombButton", g, new Vector3(200, -400));
 		b.AddComponent<UISprite>();
@@ -163,7 +163,7 @@ public static class Scenes
 		goodJob.level = Label("Zone", j, "");
 		goodJob.hardness = Label("Hardness", j, "");
 		GoodjobStars stars = goodJob.stars = Make("Stars", j).AddComponent<GoodjobStars>();
-		Transition(stars.gameObject, new Vector3(0, -50), 0.3f, false, tw => goodJob.testAsk4Rate());
+		Transition(stars.gameObject, new Vector3(0, -50), 0.6f, false, tw => goodJob.testAsk4Rate());
 		stars.stars = new LevelStar[3];
 		for (int i = 0; i < 3; i++)
 		{

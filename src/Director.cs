@@ -166,7 +166,7 @@ public class Director : MonoBehaviour
 		
 		// Unlock first level
 		if(GameManager.selectedPlanet == 1 && GameManager.selectedZone == 0) {
-			PrefManager.firstLevelFinished = false;
+			PrefManager.firstLevelFinished = true;
 		}
 		// Stars and score are saved before unlockNextZone and checkAchievements, so the star
 		// totals read there include this run.

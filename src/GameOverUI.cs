@@ -140,6 +140,7 @@ public class GameOverUI : MonoBehaviour {
 				if(!target.GetComponent<TransitionWidget>().IsPlayed){
 					if(_selected == "retry")
 					{
+						_selected = null;
 						_bgTransition.Leave();
 						Game.Instance.visible = true;
 						_fading = true;

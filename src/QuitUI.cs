@@ -9,4 +9,11 @@ public class QuitUI : MenuStage
 		base.Awake();
 		hideAtStart();
 	}
+
+	public override void back()
+	{
+		base.back();
+		nextStage(false, false);
+		HomeUI.Instance.previousStage(true, true);
+	}
 }

@@ -9,4 +9,11 @@ public class SettingsUI : MenuStage
 		base.Awake();
 		hideAtStart();
 	}
+
+	public override void back()
+	{
+		base.back();
+		hide();
+		HomeUI.Instance.show();
+	}
 }

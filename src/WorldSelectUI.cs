@@ -12,4 +12,11 @@ public class WorldSelectUI : MenuStage
 
 	// Back from the last level: the selection comes in for the next hardness.
 	public void showForLevels() { previousStage(true, false); }
+
+	public override void back()
+	{
+		base.back();
+		nextStage(true, false);
+		HomeUI.Instance.previousStage(true, false);
+	}
 }

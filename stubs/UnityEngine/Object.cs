@@ -43,7 +43,7 @@ namespace UnityEngine
 			foreach (Transform child in go.transform.children.ToArray()) DestroyImmediate(child.gameObject);
 			go.transform.parent = null;
 			Engine.objects.Remove(go);
-			go.destroyed = true;
+			foreach (Object o in go.components.Append<Object>(go)) o.destroyed = true;
 		}
 	}
 
