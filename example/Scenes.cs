@@ -27,8 +27,7 @@ public static class Scenes
 		HomeUI home = Stage<HomeUI>("Home", ui, null);
 		home.GetComponent<TweenPosition>().tweenFactor = 1;
 		Transform h = home.transform;
-		home.title = Make("Title", h, new Vector3(0, 300));
-		home.title.AddComponent<UISprite>().spriteName = "Title";
+		home.title = Sprite("Title", h, "Title", new Vector3(0, 300)).gameObject;
 		Transition(home.title, new Vector3(0, 100), 1, true, home.onMenuFinish);
 		Action<MenuButton> click = home.clickHandler;
 		home.buttonStart = Button("Button_Start", h, 150, Type.HOME_START, "Play", click);
@@ -36,8 +35,8 @@ public static class Scenes
 		home.buttonSettings = Button("Button_Settings", h, 30, Type.HOME_SETTINGS, "Settings", click);
 		home.buttonAOTD = Button("Button_AOTD", h, -30, default, "App of the day", null);
 		home.buttonSocial = Button("Button_Social", h, -90, Type.HOME_SOCIAL, "Game center", click);
-		home.socialIcon = Make("Icon", home.buttonSocial.transform);
-		home.buttonSocial.icon = home.socialIcon.AddComponent<UISprite>();
+		home.buttonSocial.icon = Sprite("Icon", home.buttonSocial.transform, null);
+		home.socialIcon = home.buttonSocial.icon.gameObject;
 		home.buttonFB = Button("Button_Facebook", h, -150, Type.HOME_FACEBOOK, "Facebook", click);
 		home.buttonShare = Button("Button_Share", h, -210, Type.HOME_SHARE, "Share", click);
 		home.buttonNewsLetter = Button("Button_Newsletter", h, -270, Type.HOME_NEWSLETTER, "Newsletter", click);
@@ -47,9 +46,7 @@ public static class Scenes
 		GameObject p = Make("SocialPopup", ui);
 		SocialPopup popup = home.popup = p.AddComponent<SocialPopup>();
 		Transition(p, new Vector3(0, -800), 0.4f, false, tw => popup.onFinish());
-		GameObject fader = Make("Fader", p.transform);
-		fader.AddComponent<UISprite>().spriteName = "Fader";
-		popup.fader = Transition(fader, Vector3.zero, 0.4f, true, null);
+		popup.fader = Transition(Sprite("Fader", p.transform, "Fader").gameObject, Vector3.zero, 0.4f, true, null);
 		popup.buttonConnect = Button("Button_Connect", p.transform, 60, Type.SOCIAL_CONNECT, "", popup.clickHandler);
 		popup.buttonLeaderboard = Button("Button_Leaderboard", p.transform, 0, Type.SOCIAL_LEADERBOARD, "Leaderboards", popup.clickHandler);
 		popup.buttonAchievement = Button("Button_Achievements", p.transform, -60, Type.SOCIAL_ACHIEVEMENTS, "Achievements", popup.clickHandler);
@@ -61,8 +58,7 @@ public static class Scenes
 		DotLabel music = Make("Music", settings.transform, new Vector3(0, 100)).AddComponent<DotLabel>();
 		music.labelRes = "res_music";
 		music.label = Label("Label", music.transform, "");
-		music.dot = Make("Dot", music.transform).AddComponent<UISprite>();
-		music.dot.spriteName = "Dot";
+		music.dot = Sprite("Dot", music.transform, "Dot");
 		Stage<QuitUI>("Quit", ui, "Quit the game?");
 	}
 
@@ -129,12 +125,8 @@ public static class Scenes
 		Transition(b, new Vector3(200, 0), 0.3f, false, null);
 		BombButton bomb = inGame.bomb = b.AddComponent<BombButton>();
 		bomb.rotationSpeed = 2;
-		UISprite rotation = Make("BombRotation", b.transform).AddComponent<UISprite>();
-		rotation.spriteName = "Bomb_Rotation";
-		bomb.rotationWidget = rotation;
-		GameObject glow = Make("BombGlow", b.transform);
-		glow.AddComponent<UISprite>().spriteName = "Bomb_Glow";
-		bomb.fader = Transition(glow, Vector3.zero, 0.3f, true, null);
+		bomb.rotationWidget = Sprite("BombRotation", b.transform, "Bomb_Rotation");
+		bomb.fader = Transition(Sprite("BombGlow", b.transform, "Bomb_Glow").gameObject, Vector3.zero, 0.3f, true, null);
 		Stage<PauseUI>("Pause", ui, "Paused");
 		Stage<TutoUI>("Tutorial", ui, "Hold to fire, release to change ship");
 
@@ -143,8 +135,7 @@ public static class Scenes
 		Transform o = gameOver.transform;
 		gameOver.title = Label("Title", o, "Game over").gameObject;
 		Transition(gameOver.title, new Vector3(0, 300), 0.5f, true, overFinished);
-		gameOver.background = Make("GameOverBG", o);
-		gameOver.background.AddComponent<UISprite>().spriteName = "GameOver_BG";
+		gameOver.background = Sprite("GameOverBG", o, "GameOver_BG").gameObject;
 		Transition(gameOver.background, Vector3.zero, 0.5f, true, overFinished);
 		gameOver.particles = Make("Particles", o);
 		gameOver.particles.SetActive(false);
@@ -157,20 +148,14 @@ public static class Scenes
 		Transform j = goodJob.transform;
 		goodJob.title = Label("Title", j, "Good job!").gameObject;
 		Transition(goodJob.title, new Vector3(0, 300), 0.5f, true, goodFinished);
-		goodJob.background = Make("Background", j);
-		goodJob.background.AddComponent<UISprite>().spriteName = "GoodJob_BG";
+		goodJob.background = Sprite("Background", j, "GoodJob_BG").gameObject;
 		Transition(goodJob.background, Vector3.zero, 0.5f, true, goodFinished);
 		goodJob.level = Label("Zone", j, "");
 		goodJob.hardness = Label("Hardness", j, "");
 		GoodjobStars stars = goodJob.stars = Make("Stars", j).AddComponent<GoodjobStars>();
 		Transition(stars.gameObject, new Vector3(0, -50), 0.6f, false, tw => goodJob.testAsk4Rate());
 		stars.stars = new LevelStar[3];
-		for (int i = 0; i < 3; i++)
-		{
-			GameObject star = Make("Star_" + (i + 1), stars.transform);
-			star.AddComponent<UISprite>().spriteName = "Star_Off";
-			stars.stars[i] = star.AddComponent<LevelStar>();
-		}
+		for (int i = 0; i < 3; i++) stars.stars[i] = Sprite("Star_" + (i + 1), stars.transform, "Star_Off").gameObject.AddComponent<LevelStar>();
 		goodJob.score = Label("ScoreValue", j, "");
 		goodJob.best = Label("Best", j, "New best!");
 		goodJob.buttonContinue = Button("Button_Continue", j, -150, Type.GOODJOB_CONTINUE, "Continue", goodJob.clickHandler);
@@ -185,6 +170,13 @@ public static class Scenes
 		if (parent != null) go.transform.parent = parent;
 		go.transform.localPosition = position;
 		return go;
+	}
+
+	private static UISprite Sprite(string name, Transform parent, string spriteName, Vector3 position = default)
+	{
+		UISprite sprite = Make(name, parent, position).AddComponent<UISprite>();
+		sprite.spriteName = spriteName;
+		return sprite;
 	}
 
 	private static TranslatedLabel Label(string name, Transform parent, string text)

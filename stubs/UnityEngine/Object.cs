@@ -166,10 +166,11 @@ namespace UnityEngine
 			Engine.Call(this, on ? "OnEnable" : "OnDisable");
 		}
 
-		// Start before the first Update, then Update each frame, while on.
+		// Start once, then Update each frame after it, while the component is on.
 		internal void Tick(string method)
 		{
-			if (!_enabled || (method == "Start") == _started) return;
+			bool start = method == "Start";
+			if (!_enabled || start == _started) return;
 			_started = true;
 			Engine.Call(this, method);
 		}
