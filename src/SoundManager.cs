@@ -49,11 +49,11 @@ public class SoundManager : MonoBehaviour
 
 	private AudioSource source(string name)
 	{
-		if (!_sources.ContainsKey(name))
+		if (!_sources.TryGetValue(name, out AudioSource audio))
 		{
-			_sources[name] = gameObject.AddComponent<AudioSource>();
-			_sources[name].clip = new AudioClip { name = name };
+			audio = _sources[name] = gameObject.AddComponent<AudioSource>();
+			audio.clip = new AudioClip { name = name };
 		}
-		return _sources[name];
+		return audio;
 	}
 }
