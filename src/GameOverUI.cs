@@ -51,8 +51,8 @@ public class GameOverUI : MonoBehaviour {
 		// each frame.
 		if(_fading) setParticlesAlpha(_bgWidget.alpha);
 		
-		// GetKey fires every frame while held; back() clears nothing itself, so repeat presses
-		// rely on returnToHome and the loading screen.
+		// GetKey fires every frame while held; back() deactivates the screen, so a held key acts
+		// once.
 		if(Input.GetKey(KeyCode.Escape) && _activated){
 			PluginScript.Instance.track("badjob/back");
 			SoundManager.Instance.PlaySound("sfx_menu_back");
@@ -102,6 +102,8 @@ public class GameOverUI : MonoBehaviour {
 	}
 	
 	private void back(){
+		setActivated(false);
+		PluginScript.Instance.hidePub(1);
 		returnToHome();
 	}
 	

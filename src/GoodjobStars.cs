@@ -18,9 +18,8 @@ public class GoodjobStars : MonoBehaviour {
 		set {
 			_value = value;
 			for(int i = 0; i < stars.Length; i++){
-				// Reads collectedStars rather than the assigned value, so stars always mirror
-				// GameManager regardless of what is set.
-				stars[i].setActive( i < GameManager.Instance.collectedStars);
+				// Lights as many stars as the assigned value.
+				stars[i].setActive( i < _value);
 			}
 		}
 	}

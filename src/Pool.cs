@@ -83,8 +83,8 @@ public class Pool : CachedMonoBehaviour
 
 		if (result_instance == null)
 		{
-			// Grows the pool by IncrementStep and returns the last new instance; an IncrementStep
-			// of zero or less returns null.
+			// Grows the pool by IncrementStep and returns the last new instance, the others left
+			// disposed for reuse; an IncrementStep of zero or less returns null.
 			result_instance = ExtendPool(id, IncrementStep);
 		}
 		
@@ -106,10 +106,11 @@ public class Pool : CachedMonoBehaviour
 			new_instance = Instantiate(_base_gameobjects[p_pool_index]) as PooledGameobject;
 			new_instance.transform.parent = _gameobject_folders[p_pool_index].transform;
 			_pools[p_pool_index].Add(new_instance);
+			new_instance.Dispose();
 		}
 
-		// Instantiated copies start active; until Initialize or Dispose runs, their Disposed flag
-		// is false and they are not reused.
+		// Every new copy is disposed, so the unused ones wait inactive for reuse; the caller
+		// initializes the one returned.
 		return new_instance;
 	}
 }

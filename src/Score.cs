@@ -78,6 +78,6 @@ public class Score : MonoBehaviour
 	}
 	
 	// Update UI
-	private void refreshScore(){ InGameUIEventHandler.Instance.ScoreLabel.text = ((int)(__total_score+CurrentChainPoints*CurrentChainMultiplier)).ToString("D10"); }
+	private void refreshScore(){ InGameUIEventHandler.Instance.ScoreLabel.text = ((int)(__total_score+CurrentChainPoints*(1+CurrentChainMultiplier))).ToString("D10"); }
 	private void refreshMultiply(){ InGameUIEventHandler.Instance.MultiplyLabel.text = "x"+(CurrentChainMultiplier + 1); }
 }

@@ -32,8 +32,8 @@ public class SocialPopup : MonoBehaviour {
 	void setActivated(bool active){
 		_activated = active;
 		buttonConnect.setActive(active);
-		buttonLeaderboard.setActive(active);
-		buttonAchievement.setActive(active);
+		buttonLeaderboard.setActive(active && PluginScript.Instance.isSignedIn());
+		buttonAchievement.setActive(active && PluginScript.Instance.isSignedIn());
 		buttonClose.setActive(active);
 	}
 	

@@ -107,7 +107,7 @@ public class GameTests : Play
 	{
 		StartLevel(0, "wait 1.1\nhit Enemy(Clone) Blade\nhit Enemy(Clone) Blade\nsend Score PushGrazingEvent");
 		Assert.Equal("x1.5", Text("MultiplyLabel"));
-		Assert.Equal("0000000060", Text("ScoreLabel"));
+		Assert.Equal("0000000160", Text("ScoreLabel"));
 		Run("wait 1.9");
 		Assert.Equal("x1.5", Text("MultiplyLabel"));
 		Run("wait 0.2");
@@ -136,6 +136,9 @@ public class GameTests : Play
 		StartLevel();
 		Pool.Instance.IncrementStep = 3;
 		PooledGameobject bullet = Pool.Instance.GetInstance("Bullet");
+		Assert.Single(Engine.Objects, go => go.name == "Bullet(Clone)" && go.activeSelf);
+		Pool.Instance.GetInstance("Bullet");
+		Pool.Instance.GetInstance("Bullet");
 		Assert.Equal(3, bullet.transform.parent.childCount);
 		bullet.Dispose();
 		Assert.Same(bullet, Pool.Instance.GetInstance("Bullet"));
@@ -240,7 +243,12 @@ public class GameTests : Play
 		string home = Run("send GameOver showGameOver\nwait 5\nclick Button_Home\nwait 1.5");
 		Assert.DoesNotContain("Loading level", home);
 		Assert.NotNull(Active("Home"));
-		Run("load Game\nsend GameOver showGameOver\nwait 5\nkey Escape\nwait 1.5");
+		Run("load Game\nsend GameOver showGameOver\nwait 5");
+		Input.keysDown.Add(KeyCode.Escape);
+		string back = Run("wait 0.05");
+		Input.keysDown.Clear();
+		Assert.Single(back.Split('\n'), line => line.Contains("badjob/back"));
+		Run("wait 1.5");
 		Assert.NotNull(Active("Home"));
 	}
 
