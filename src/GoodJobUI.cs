@@ -98,8 +98,8 @@ public class GoodJobUI : MonoBehaviour {
 		
 		// Stored best is read before this run's score is saved, so the label shows only on a
 		// strict improvement.
-		int currentScore = PrefManager.getZoneScore(GameManager.selectedPlanet, GameManager.selectedZone, GameManager.selectedHardness);
-		best.gameObject.SetActive(Score.Instance.score > currentScore);
+		int bestScore = PrefManager.getZoneScore(GameManager.selectedPlanet, GameManager.selectedZone, GameManager.selectedHardness);
+		best.gameObject.SetActive(Score.Instance.score > bestScore);
 	}
 	
 	public void hide(){
