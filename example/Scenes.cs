@@ -3,7 +3,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Type = MenuButton.ButtonType;
+using ButtonType = MenuButton.ButtonType;
 
 public static class Scenes
 {
@@ -30,16 +30,16 @@ public static class Scenes
 		home.title = Sprite("Title", h, "Title", new Vector3(0, 300)).gameObject;
 		Transition(home.title, new Vector3(0, 100), 1, true, home.onMenuFinish);
 		Action<MenuButton> click = home.clickHandler;
-		home.buttonStart = Button("Button_Start", h, 150, Type.HOME_START, "Play", click);
-		home.buttonMoreGames = Button("Button_MoreGames", h, 90, Type.HOME_MOREGAMES, "More games", click);
-		home.buttonSettings = Button("Button_Settings", h, 30, Type.HOME_SETTINGS, "Settings", click);
+		home.buttonStart = Button("Button_Start", h, 150, ButtonType.HOME_START, "Play", click);
+		home.buttonMoreGames = Button("Button_MoreGames", h, 90, ButtonType.HOME_MOREGAMES, "More games", click);
+		home.buttonSettings = Button("Button_Settings", h, 30, ButtonType.HOME_SETTINGS, "Settings", click);
 		home.buttonAOTD = Button("Button_AOTD", h, -30, default, "App of the day", null);
-		home.buttonSocial = Button("Button_Social", h, -90, Type.HOME_SOCIAL, "Game center", click);
+		home.buttonSocial = Button("Button_Social", h, -90, ButtonType.HOME_SOCIAL, "Game center", click);
 		home.buttonSocial.icon = Sprite("Icon", home.buttonSocial.transform, null);
 		home.socialIcon = home.buttonSocial.icon.gameObject;
-		home.buttonFB = Button("Button_Facebook", h, -150, Type.HOME_FACEBOOK, "Facebook", click);
-		home.buttonShare = Button("Button_Share", h, -210, Type.HOME_SHARE, "Share", click);
-		home.buttonNewsLetter = Button("Button_Newsletter", h, -270, Type.HOME_NEWSLETTER, "Newsletter", click);
+		home.buttonFB = Button("Button_Facebook", h, -150, ButtonType.HOME_FACEBOOK, "Facebook", click);
+		home.buttonShare = Button("Button_Share", h, -210, ButtonType.HOME_SHARE, "Share", click);
+		home.buttonNewsLetter = Button("Button_Newsletter", h, -270, ButtonType.HOME_NEWSLETTER, "Newsletter", click);
 		home.aotd = Make("AppOfTheDay", h, new Vector3(0, -330)).AddComponent<AppOfTheDay>();
 		home.aotd.gameObject.AddComponent<BoxCollider2D>();
 
@@ -47,10 +47,10 @@ public static class Scenes
 		SocialPopup popup = home.popup = p.AddComponent<SocialPopup>();
 		Transition(p, new Vector3(0, -800), 0.4f, false, tw => popup.onFinish());
 		popup.fader = Transition(Sprite("Fader", p.transform, "Fader").gameObject, Vector3.zero, 0.4f, true, null);
-		popup.buttonConnect = Button("Button_Connect", p.transform, 60, Type.SOCIAL_CONNECT, "", popup.clickHandler);
-		popup.buttonLeaderboard = Button("Button_Leaderboard", p.transform, 0, Type.SOCIAL_LEADERBOARD, "Leaderboards", popup.clickHandler);
-		popup.buttonAchievement = Button("Button_Achievements", p.transform, -60, Type.SOCIAL_ACHIEVEMENTS, "Achievements", popup.clickHandler);
-		popup.buttonClose = Button("Button_Close", p.transform, -120, Type.SOCIAL_CLOSE, "Close", popup.clickHandler);
+		popup.buttonConnect = Button("Button_Connect", p.transform, 60, ButtonType.SOCIAL_CONNECT, "", popup.clickHandler);
+		popup.buttonLeaderboard = Button("Button_Leaderboard", p.transform, 0, ButtonType.SOCIAL_LEADERBOARD, "Leaderboards", popup.clickHandler);
+		popup.buttonAchievement = Button("Button_Achievements", p.transform, -60, ButtonType.SOCIAL_ACHIEVEMENTS, "Achievements", popup.clickHandler);
+		popup.buttonClose = Button("Button_Close", p.transform, -120, ButtonType.SOCIAL_CLOSE, "Close", popup.clickHandler);
 
 		Stage<WorldSelectUI>("WorldSelect", ui, "Choose a planet");
 		Stage<LevelSelectUI>("LevelSelect", ui, "Choose a zone");
@@ -140,8 +140,8 @@ public static class Scenes
 		gameOver.particles = Make("Particles", o);
 		gameOver.particles.SetActive(false);
 		gameOver.particlesMat = new Material[] { new Material() };
-		gameOver.buttonRetry = Button("Button_Retry", o, 0, Type.GAMEOVER_RETRY, "Retry", gameOver.clickHandler, overFinished);
-		gameOver.buttonHome = Button("Button_Home", o, -60, Type.GAMEOVER_HOME, "Home", gameOver.clickHandler);
+		gameOver.buttonRetry = Button("Button_Retry", o, 0, ButtonType.GAMEOVER_RETRY, "Retry", gameOver.clickHandler, overFinished);
+		gameOver.buttonHome = Button("Button_Home", o, -60, ButtonType.GAMEOVER_HOME, "Home", gameOver.clickHandler);
 
 		GoodJobUI goodJob = Make("GoodJob", ui).AddComponent<GoodJobUI>();
 		Action<TransitionWidget> goodFinished = tw => goodJob.onFinish(tw.gameObject);
@@ -158,8 +158,8 @@ public static class Scenes
 		for (int i = 0; i < 3; i++) stars.stars[i] = Sprite("Star_" + (i + 1), stars.transform, "Star_Off").gameObject.AddComponent<LevelStar>();
 		goodJob.score = Label("ScoreValue", j, "");
 		goodJob.best = Label("Best", j, "New best!");
-		goodJob.buttonContinue = Button("Button_Continue", j, -150, Type.GOODJOB_CONTINUE, "Continue", goodJob.clickHandler);
-		goodJob.buttonHome = Button("Button_Home", j, -210, Type.GOODJOB_HOME, "Home", goodJob.clickHandler, goodFinished);
+		goodJob.buttonContinue = Button("Button_Continue", j, -150, ButtonType.GOODJOB_CONTINUE, "Continue", goodJob.clickHandler);
+		goodJob.buttonHome = Button("Button_Home", j, -210, ButtonType.GOODJOB_HOME, "Home", goodJob.clickHandler, goodFinished);
 
 		Make("Director").AddComponent<Director>();
 	}
@@ -199,7 +199,7 @@ public static class Scenes
 		return transition;
 	}
 
-	private static MenuButton Button(string name, Transform parent, float y, Type type, string text, Action<MenuButton> click, Action<TransitionWidget> finished = null)
+	private static MenuButton Button(string name, Transform parent, float y, ButtonType type, string text, Action<MenuButton> click, Action<TransitionWidget> finished = null)
 	{
 		GameObject go = Make(name, parent, new Vector3(0, y));
 		go.AddComponent<UISprite>().spriteName = "Button";
